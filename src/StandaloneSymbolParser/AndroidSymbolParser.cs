@@ -58,6 +58,43 @@ namespace StandaloneSymbolParser
                                 this.CmdLineProcess = null;
                         }
                 }
+		~AndroidSymbolParser()
+		{
+			Dispose(false);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool LoadSymbols(string ExePath, ModuleInfo[] Modules)
+		{
+			// A helper from an earlier load is freed before the new one starts.
+			Dispose1();
+			ExecutablePath = ExePath;
+			if (!System.IO.File.Exists(ExePath))
+			{
+				return false;
+			}
+			CmdLineProcess = Module1.Start("addr2line", "-f -C -e \"" + ExePath + "\"");
+			return true;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool ResolveAddressToSymboInfo(UInt64 Address, ref string OutFileName, ref string OutFunction, ref Int32 OutLineNumber)
+		{
+			// addr2line answers with the function, then "file:line"; "??" marks what it does not know.
+			string[] Answer = Module1.Query(CmdLineProcess, Address.ToString("X"), 2);
+			if (Answer == null || Answer[1] == null)
+			{
+				return false;
+			}
+			int Colon = Answer[1].LastIndexOf(':');
+			string FileName = Answer[1].Substring(0, Colon);
+			OutFunction = Answer[0] == "??" ? "" : Answer[0];
+			OutFileName = FileName == "??" ? "" : FileName;
+			// "?" or a malformed line number leaves 0.
+			Int32.TryParse(Answer[1].Substring(Colon + 1).Split(' ')[0], out OutLineNumber);
+			return OutFunction.Length > 0 && OutFileName.Length > 0;
+		}
+
 		public override void UnloadSymbols()
 		{
 			// Passes the helper pointer as is, even after disposal has set it to null.

@@ -32,6 +32,27 @@ namespace StandaloneSymbolParser
             }
         }
 
+        /// <summary>
+        /// Searches the folder of the executable, then the symbol server, for each module's image and
+        /// opens one session per image found.
+        /// </summary>
+        [return: M.MarshalAs(UnmanagedType.U1)]
+        public override bool LoadSymbols(string ExePath, ModuleInfo[] Modules)
+        {
+            UnloadIfLoaded();
+            string SearchPath = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(ExePath)) + ";" + SymbolServer;
+            Module1.SymInitialize((Int64)GetHashCode(), SearchPath, false);
+            foreach (ModuleInfo Module in Modules)
+            {
+                string ImagePath = Module1.SymFindFileInPath((Int64)GetHashCode(), Module.ModuleName);
+                if (ImagePath != null)
+                {
+                    SymbolSessions.Add(new ModuleSymbolSession(Module, ImagePath));
+                }
+            }
+            return SymbolSessions.Count > 0;
+        }
+
         public override unsafe void UnloadSymbols()
         {
             unsafe
