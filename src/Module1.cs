@@ -60,29 +60,26 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Ends the running tool, if any.
+	/// Ends the tool by closing its input, and releases the process; waiting for it to exit would
+	/// hang when a finalizer runs this at shutdown.
 	/// </summary>
 	internal static void avd(FCommandLineWrapper* Wrapper)
 	{
-		Process Tool = Running(Wrapper);
-		if (Tool != null)
+		if (Wrapper != null && Wrapper->Process.IsAllocated)
 		{
+			Process Tool = (Process)Wrapper->Process.Target;
 			Tool.StandardInput.Close();
-			Tool.WaitForExit();
+			Tool.Dispose();
+			Wrapper->Process.Free();
 		}
 	}
 
 	/// <summary>
-	/// Destructor of the helper: ends the tool and releases the process.
+	/// Destructor of the helper: ends the tool if it still runs.
 	/// </summary>
 	internal static void auz(FCommandLineWrapper* Wrapper)
 	{
 		avd(Wrapper);
-		if (Wrapper->Process.IsAllocated)
-		{
-			((Process)Wrapper->Process.Target).Dispose();
-			Wrapper->Process.Free();
-		}
 	}
 
 	internal static void delete(void* Memory)
