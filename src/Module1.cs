@@ -2,16 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// The project's command-line helper: a tool kept running with its standard input and output
-/// redirected, so that one line written gets the tool's answer lines back.
-/// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal struct FCommandLineWrapper
-{
-	public GCHandle Process;
-}
-
 internal static unsafe partial class Module1
 {
 	/// <summary>
