@@ -30,7 +30,6 @@ internal static unsafe partial class Module1
 			return null;
 		}
 		Tool.StandardInput.WriteLine(Line);
-		Tool.StandardInput.Flush();
 		string[] Answer = new string[AnswerLines];
 		for (int i = 0; i < AnswerLines; i++)
 		{
