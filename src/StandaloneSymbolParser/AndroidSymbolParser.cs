@@ -8,56 +8,50 @@ namespace StandaloneSymbolParser
 	{
 		unsafe FCommandLineWrapper* CmdLineProcess;
 
-                string ExecutablePath;
+		string ExecutablePath;
 
-                private void Dispose2 ()
-                {
-                        var __target = this.CmdLineProcess;
-                        // Clearing the pointer after freeing makes a repeated dispose skip the
-                        // helper instead of freeing it twice.
-                        if (__target != null) {
-                                var __h = __target;
+		private void Destruct()
+		{
+			// Clearing the pointer after freeing makes a repeated dispose skip the
+			// helper instead of freeing it twice.
+			if (CmdLineProcess != null) {
+				Module1.auz(CmdLineProcess);
+				Module1.delete(CmdLineProcess);
+				CmdLineProcess = null;
+			}
+			GC.SuppressFinalize(this);
+		}
+		/// <summary>
+		/// Runs the managed-dispose path (which also suppresses finalization) or the
+		/// finalizer path; base disposal runs in a finally either way, so a failure while
+		/// freeing the helper still lets the base class clean up.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
 
-                                Module1.auz (__h);
-                                Module1.delete (__h);
-                                this.CmdLineProcess = null;
-                        }
-                        GC.SuppressFinalize (this);
-                }
-                /// <summary>
-                /// Runs the managed-dispose path (which also suppresses finalization) or the
-                /// finalizer path; base disposal runs in a finally either way, so a failure while
-                /// freeing the helper still lets the base class clean up.
-                /// </summary>
-                [HandleProcessCorruptedStateExceptions]
-
-                protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool __disposing)
-                {
-                        if (__disposing) {
-                                try {
-                                        Dispose2 ();
-                                } finally {
-                                        base.Dispose (true);
-                                }
-                        } else {
-                                try {
-                                        Dispose1 ();
-                                } finally {
-                                        base.Dispose (false);
-                                }
-                        }
-                }
-                private void Dispose1 ()
-                {
-                        var __target = this.CmdLineProcess;
-                        if (__target != null) {
-                                var __h = __target;
-
-                                Module1.auz (__h);
-                                Module1.delete (__h);
-                                this.CmdLineProcess = null;
-                        }
-                }
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing) {
+				try {
+					Destruct();
+				} finally {
+					base.Dispose(true);
+				}
+			} else {
+				try {
+					FreeCommandLineProcess();
+				} finally {
+					base.Dispose(false);
+				}
+			}
+		}
+		private void FreeCommandLineProcess()
+		{
+			if (CmdLineProcess != null) {
+				Module1.auz(CmdLineProcess);
+				Module1.delete(CmdLineProcess);
+				CmdLineProcess = null;
+			}
+		}
 		~AndroidSymbolParser()
 		{
 			Dispose(false);
@@ -67,7 +61,7 @@ namespace StandaloneSymbolParser
 		public override bool LoadSymbols(string ExePath, ModuleInfo[] Modules)
 		{
 			// A helper from an earlier load is freed before the new one starts.
-			Dispose1();
+			FreeCommandLineProcess();
 			ExecutablePath = ExePath;
 			if (!System.IO.File.Exists(ExePath))
 			{
