@@ -33,8 +33,8 @@ namespace StandaloneSymbolParser
 		}
 
 		public SymbolParser()
-        {
-        }
+		{
+		}
 
 		public virtual string FormatCallstackLine(string FileName, string Function, int LineNumber)
 		{
